@@ -1,0 +1,123 @@
+using System;
+using System.Windows.Forms;
+using System.IO;
+using System.Net;
+
+
+
+namespace javaCamViewer
+{
+    public class MainMod
+    {
+
+        /// <summary>
+        /// True only when the reply contains "ok."; any failure, including an HTTP error status,
+        /// gives false.
+        /// </summary>
+        public static bool cameraDecoderControl(int cmd, String host, String query)
+        {
+            // Negative commands are refused before any request is made.
+            if (cmd < 0) return false;
+            // Ensures a leading "?" so "&command=" can follow, e.g. "user=a" becomes
+            // "?user=a&command=5".
+            if (!query.StartsWith("?")) query = "?" + query;
+            try
+            {
+                WebRequest webRo = WebRequest.Create( String.Format("http://{0}/decoder_control.cgi{1}&command={2}", host, query, cmd)) ;
+                webRo.Credentials = CredentialCache.DefaultCredentials;
+                WebResponse webRs;
+                webRs = webRo.GetResponse();
+                Stream webSt;
+                webSt = webRs.GetResponseStream();
+                StreamReader sr = new StreamReader(webSt);
+                String sLine = sr.ReadToEnd();
+                sr.Close();
+                webRs.Close();
+                return sLine.Contains("ok.");
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Same request and "ok." check, for setting one camera parameter.
+        /// </summary>
+        public static bool cameraCameraControl(String param, String value, string host, String query)
+        {
+            if (!query.StartsWith("?"))  query = "?" + query;
+            try
+            {
+                WebRequest webRo = WebRequest.Create( String.Format(  "http://{0}/camera_control.cgi{1}&param={2}&value={3}", host, query, param, value)) ;
+                webRo.Credentials = CredentialCache.DefaultCredentials;
+                WebResponse webRs;
+                webRs = webRo.GetResponse();
+                Stream webSt;
+                webSt = webRs.GetResponseStream();
+                StreamReader sr = new StreamReader(webSt);
+                String sLine = sr.ReadToEnd();
+                sr.Close();
+                webRs.Close();
+                return sLine.Contains("ok.");
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// True once any response is read, whatever its body; false on any exception.
+        /// </summary>
+        public static bool hitUrl(String url)
+        {
+            try
+            {
+                WebRequest webRo = WebRequest.Create(url);
+                webRo.Credentials = CredentialCache.DefaultCredentials;
+                WebResponse webRs;
+                webRs = webRo.GetResponse();
+                Stream webSt;
+                webSt = webRs.GetResponseStream();
+                StreamReader sr = new StreamReader(webSt);
+                sr.ReadToEnd();
+                sr.Close();
+                webRs.Close();
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// Example: 1536 gives "1.5 Kb"; below 1024 the count is rounded to a whole number, e.g.
+        /// "900 B".
+        /// </summary>
+        public static string formatBytes(double number)
+        {
+            string[] suffixes = {"B", "Kb", "Mb", "Gb", "Tb", "Pb" };
+            int counter = 0;
+            while (number >= 1024)
+            {
+                number /= 1024;
+                counter++;
+            }
+            return Math.Round(number, counter == 0 ? 0 : 2) + " " + suffixes[counter];
+        }
+
+        public static string getResourceString(String sResName)
+        {
+            try
+            {
+                // A missing resource gives null, whose ToString throws, so "" is returned instead.
+                return Properties.Resources.ResourceManager.GetObject(sResName).ToString();
+            }
+            catch
+            {
+                return "";
+            }
+        }
+    }
+}
