@@ -9,7 +9,6 @@ using System.IO;
 using System.Drawing;
 using AForge.Imaging.Filters;
 using System.Drawing.Imaging;
-using AForge.Imaging.Textures;
 using AForge.Imaging;
 using Accord.Vision;
 using Accord.Vision.Detection;
