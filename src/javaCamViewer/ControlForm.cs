@@ -623,9 +623,9 @@ namespace javaCamViewer
         {
             if (camConnected)
             {
-                // Zoom uses bare codes: 18 starts zoom in and 17 ends it, while 16 starts zoom out
-                // and 19 ends it. The pairs are not in numeric order, so keep each press and
-                // release together if these are edited.
+                // Zoom uses bare codes in pairs: 18 starts zoom in and 19 ends it, while 16 starts
+                // zoom out and 17 ends it. Keep each press and release together if these are
+                // edited.
                 MainMod.cameraDecoderControl(18, sourceUri.Host, sourceUri.Query);
             }
         }
@@ -634,7 +634,7 @@ namespace javaCamViewer
         {
             if (camConnected)
             {
-                MainMod.cameraDecoderControl(17, sourceUri.Host, sourceUri.Query);
+                MainMod.cameraDecoderControl(19, sourceUri.Host, sourceUri.Query);
             }
         }
 
@@ -650,7 +650,7 @@ namespace javaCamViewer
         {
             if (camConnected)
             {
-                MainMod.cameraDecoderControl(19, sourceUri.Host, sourceUri.Query);
+                MainMod.cameraDecoderControl(17, sourceUri.Host, sourceUri.Query);
             }
         }
 
