@@ -107,7 +107,7 @@ namespace javaCamViewer
         /// </summary>
         private string dateFormat = "{0}-{1}-{2} {3}-{4}-{5}";
 
-        private string timestampFormat = "ddd mm/dd/yyyy HH:mm:ss";
+        private string timestampFormat = "ddd MM/dd/yyyy HH:mm:ss";
 
         private string AVIWriterCodec = "wmv3";
 
@@ -584,9 +584,8 @@ namespace javaCamViewer
 
                 if (xmlNode.SelectSingleNode("source_url") != null)
                 {
-                    // The configured source opens only when no JPEG or MJPEG source came from the
-                    // command line. Those are the only sources that set these fields.
-                    if (sourceUrl == null && sourceType == null)
+                    // The configured source opens only when no source came from the command line.
+                    if (sourceUrl == null && sourceType == null && this.cameraWindow.Camera == null)
                     {
                         string saveSourceUrl = xmlNode.SelectSingleNode("source_url").InnerText;
                         if (saveSourceUrl != "" && xmlNode.SelectSingleNode("source_type") != null)
@@ -611,10 +610,10 @@ namespace javaCamViewer
                             string saveSourceName = xmlNode.SelectSingleNode("source_name").InnerText;
                             if (saveSourceName != "")
                             {
-                                // NotifyIcon.Text rejects text longer than 63 characters. The
-                                // resulting exception would skip every later setting.
+                                // NotifyIcon.Text rejects text longer than 63 characters, so
+                                // the tray gets at most that much of the title.
                                 this.Text = this.Text + " :: " + saveSourceName;
-                                this.trayIcon.Text = this.Text;
+                                this.trayIcon.Text = this.Text.Length > 63 ? this.Text.Substring(0, 63) : this.Text;
                             }
                         }
                     }
@@ -1470,7 +1469,6 @@ namespace javaCamViewer
                         Camera camera = this.cameraWindow.Camera;
                         String filename = null;
 
-                        camera.Lock();
                         // The buffer is flushed into the first clip of an event and then set to
                         // null, so it is written only once. Continuous saving never writes it.
                         if (!this.saveFeed && this.preSaveBuffer != null && this.preSaveBuffer.Length > 0)
@@ -1486,7 +1484,9 @@ namespace javaCamViewer
                                     throw new Exception("Snapshot path not found.");
                                 // The buffer is filled from the last index down, so the last index
                                 // holds the first frame captured after the alarm.
-                                this.preSaveBuffer[this.preSaveBuffer.Length - 1].Save(imageFile, System.Drawing.Imaging.ImageFormat.Jpeg);
+                                // Saved through a .NET stream, whose path MONO_IOMAP maps.
+                                using (FileStream imageStream = new FileStream(imageFile, FileMode.Create))
+                                    this.preSaveBuffer[this.preSaveBuffer.Length - 1].Save(imageStream, System.Drawing.Imaging.ImageFormat.Jpeg);
                             }
 
                             // Walking from the last index to 0 writes the buffered frames oldest
@@ -1500,6 +1500,9 @@ namespace javaCamViewer
                             this.preSaveBuffer = null;
                         }
 
+                        // Only the camera's frame needs its lock, so a missing snapshot path,
+                        // thrown above, cannot leave the camera locked.
+                        camera.Lock();
                         this.writer.AddFrame(camera.LastFrame);
                         camera.Unlock();
                     }
