@@ -16,6 +16,7 @@ namespace javaCamViewer
         private IVideoSource videoSource;
         private IMotionDetector motionDetector;
         private Bitmap lastFrame;
+        private int width, height;
 
         public event EventHandler NewFrame;
         public event EventHandler Alarm;
@@ -32,8 +33,11 @@ namespace javaCamViewer
         /// </summary>
         public Bitmap LastFrame { get { return lastFrame; } }
 
-        public int Width { get { return lastFrame == null ? 0 : lastFrame.Width; } }
-        public int Height { get { return lastFrame == null ? 0 : lastFrame.Height; } }
+        /// <summary>
+        /// The last frame's size, which any thread can read.
+        /// </summary>
+        public int Width { get { return width; } }
+        public int Height { get { return height; } }
 
         /// <summary>
         /// Frames received since this was last read.
@@ -82,6 +86,8 @@ namespace javaCamViewer
                 if (lastFrame != null)
                     lastFrame.Dispose();
                 lastFrame = new Bitmap(e.Frame);
+                width = lastFrame.Width;
+                height = lastFrame.Height;
                 if (DrawTimestamp)
                 {
                     using (Graphics g = Graphics.FromImage(lastFrame))

@@ -1,6 +1,7 @@
 // Stand-in for the network pan/tilt camera (a device, which is not rebuilt here): an HTTP server
 // on 127.0.0.1 that serves the JPEG files of a folder as its picture and answers the CGI
-// commands the viewer sends. Every request's path and query is printed on its log, a line each.
+// commands the viewer sends. Every request's path and query is printed on its log, a line each,
+// under a lock on the log.
 using System;
 using System.IO;
 using System.Linq;
@@ -36,7 +37,7 @@ namespace IpCamera
             frames = Directory.GetFiles(folder, "*.jpg").OrderBy(f => f, StringComparer.Ordinal)
                 .Select(File.ReadAllBytes).ToArray();
             this.fps = fps;
-            this.log = TextWriter.Synchronized(log);
+            this.log = log;
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
             Thread thread = new Thread(Listen);
@@ -79,7 +80,8 @@ namespace IpCamera
             HttpListenerContext context = (HttpListenerContext)state;
             HttpListenerResponse response = context.Response;
             Uri url = context.Request.Url;
-            log.WriteLine(url.AbsolutePath + url.Query);
+            lock (log)
+                log.WriteLine(url.AbsolutePath + url.Query);
             try
             {
                 switch (url.AbsolutePath)
