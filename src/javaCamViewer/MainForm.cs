@@ -1500,11 +1500,17 @@ namespace javaCamViewer
                             this.preSaveBuffer = null;
                         }
 
-                        // Only the camera's frame needs its lock, so a missing snapshot path,
-                        // thrown above, cannot leave the camera locked.
+                        // Only the camera's frame needs its lock, and a failure releases it, so
+                        // the camera window never waits for it forever.
                         camera.Lock();
-                        this.writer.AddFrame(camera.LastFrame);
-                        camera.Unlock();
+                        try
+                        {
+                            this.writer.AddFrame(camera.LastFrame);
+                        }
+                        finally
+                        {
+                            camera.Unlock();
+                        }
                     }
                 }
                 catch (Exception)
@@ -1523,11 +1529,17 @@ namespace javaCamViewer
                     try
                     {
                         Camera camera = this.cameraWindow.Camera;
-                        camera.Lock();
                         // Cloned so the buffer owns its copy and can dispose it, independent of
                         // the camera's frame.
-                        this.preSaveBuffer[this.intervalsToSaveStart] = (Bitmap)camera.LastFrame.Clone();
-                        camera.Unlock();
+                        camera.Lock();
+                        try
+                        {
+                            this.preSaveBuffer[this.intervalsToSaveStart] = (Bitmap)camera.LastFrame.Clone();
+                        }
+                        finally
+                        {
+                            camera.Unlock();
+                        }
                     }
                     catch (Exception) { }
                 }
