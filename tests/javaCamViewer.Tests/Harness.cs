@@ -147,7 +147,9 @@ namespace javaCamViewer.Tests
                 using (Bitmap frame = Frame(10 + step * 18, i))
                     frame.Save(Path.Combine(folder, "f" + i.ToString("00") + ".jpg"), ImageFormat.Jpeg);
             }
-            return new CameraServer(folder, 80, 10, log);
+            CameraServer camera = new CameraServer(folder, 80, 10, log);
+            Directory.Delete(folder, true);
+            return camera;
         }
 
         public static Bitmap Frame(int faceX, int number)

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Security;
 using System.Windows.Forms;
 using System.Xml;
 using Tiger.Video.VFW;
@@ -77,7 +78,7 @@ namespace javaCamViewer.Tests
 
             // The config's saved camera source does not replace the file.
             int mark = TestCamera.Mark;
-            using (Viewer viewer = new Viewer("<source_url>" + TestCamera.Mjpeg + "</source_url><source_type>mjpeg</source_type>", "/file", file))
+            using (Viewer viewer = new Viewer("<source_url>" + SecurityElement.Escape(TestCamera.Mjpeg) + "</source_url><source_type>mjpeg</source_type>", "/file", file))
             {
                 Ui.WaitUntil(() => ShowsCameraFrame(viewer));
                 Assert.Equal(320, viewer.Camera.Width);
