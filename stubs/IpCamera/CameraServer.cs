@@ -15,8 +15,8 @@ namespace IpCamera
     {
         private const string boundary = "ipcameraframe";
         /// <summary>
-        /// The parameters that get_camera_params.cgi reports, by number, with their start values;
-        /// param 4 is not kept.
+        /// The parameters that camera_control.cgi sets, by number, with their start values;
+        /// get_camera_params.cgi reports all but param 4.
         /// </summary>
         private static readonly string[] parameterNames = { "resolution", "brightness", "contrast", "mode", null, "flip" };
         private readonly int[] parameters = { 8, 128, 2, 0, 0, 0 };

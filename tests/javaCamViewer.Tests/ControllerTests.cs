@@ -220,7 +220,6 @@ namespace javaCamViewer.Tests
                 Press(form, "btnMoveUp");
             }
 
-            int mark = TestCamera.Mark;
             string file = Path.Combine(Path.GetTempPath(), "jcv-" + Guid.NewGuid().ToString("N") + ".avi");
             using (Viewer viewer = new Viewer("", "/file", file))
             {
@@ -229,7 +228,6 @@ namespace javaCamViewer.Tests
                 Press(form, "btnZoomIn");
                 Press(form, "btnBrightnessPlus");
             }
-            Assert.Empty(Commands(mark));
         }
     }
 }

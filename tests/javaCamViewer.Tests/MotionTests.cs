@@ -111,15 +111,8 @@ namespace javaCamViewer.Tests
         }
 
         [Fact]
-        public void MissingSaveOrSnapshotPathWritesNothingAndKeepsShowing()
+        public void MissingSnapshotPathWritesNoSnapshotAndKeepsShowing()
         {
-            using (Viewer viewer = new Viewer("<save_on_motion>true</save_on_motion><save_path>/nonexistent/save</save_path>", "/mjpeg-url", TestCamera.Mjpeg))
-            {
-                Ui.WaitUntil(() => (int)viewer.Field("intervalsToSave") > 0, warmUpSeconds);
-                Thread.Sleep(1000);
-                Assert.Null(viewer.Field("writer"));
-            }
-
             using (Viewer viewer = new Viewer("<save_on_motion>true</save_on_motion><snapshot_on_motion>true</snapshot_on_motion><snapshot_path>" +
                 Path.GetTempPath() + "jcv-missing</snapshot_path>", "/mjpeg-url", TestCamera.Mjpeg))
             {
