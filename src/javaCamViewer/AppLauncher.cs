@@ -34,8 +34,8 @@ namespace javaCamViewer
         private string getPath()
         {
             // Folder before the last backslash, e.g. C:\tools\a.exe gives C:\tools; a path without
-            // one is passed whole.
-            return appPath.IndexOf("\\") >= 0 ? appPath.Substring(0, appPath.LastIndexOf("\\")) : appPath;
+            // one gives null, so the current folder is used.
+            return appPath.IndexOf("\\") >= 0 ? appPath.Substring(0, appPath.LastIndexOf("\\")) : null;
         }
 
         public enum SHOWWINDOW_STYLES : int
