@@ -119,9 +119,10 @@ namespace javaCamViewer
             else
             {
                 // apply the filters sequence
+                Bitmap currentFrame = null;
                 try
                 {
-                    Bitmap currentFrame = processingFilter1.Apply(image);
+                    currentFrame = processingFilter1.Apply(image);
                     // set temporary background frames for difference
                     counter++;
                     // The background moves one step toward the current frame every second frame,
@@ -151,6 +152,12 @@ namespace javaCamViewer
                 {
                     // Any failure in the pipeline is treated as a frame with no moving objects.
                     objectsRectangles = null;
+                }
+                finally
+                {
+                    // A failure skips the Dispose above, so the processed frame is released here.
+                    if (currentFrame != null)
+                        currentFrame.Dispose();
                 }
 
                // Drawing, logging, face detection and the startup countdown all run only while
@@ -273,8 +280,11 @@ namespace javaCamViewer
                 try
                 {
                     Grayscale grayscaleFilter = Grayscale.CommonAlgorithms.BT709;
-                    grayscaleFilter.Apply(alertbitmap);
-                    Face = _haarDetector.ProcessFrame(alertbitmap);
+                    // The threads take turns: the detector and its cascade keep state while they
+                    // search a frame.
+                    using (Bitmap grayBitmap = grayscaleFilter.Apply(alertbitmap))
+                    lock (_haaRclassifier)
+                        Face = _haarDetector.ProcessFrame(grayBitmap);
                 }
                 catch { }
                 alertbitmap.Dispose();
