@@ -102,9 +102,17 @@ namespace javaCamViewer
                     System.Net.WebResponse response = request.GetResponse();
                     System.IO.Stream dataStream = response.GetResponseStream();
                     System.IO.StreamReader reader = new System.IO.StreamReader(dataStream);
-                    string responseFromServer = reader.ReadToEnd();
-                    reader.Close();
-                    response.Close();
+                    string responseFromServer;
+                    // Released even when the connection fails while the reply is read.
+                    try
+                    {
+                        responseFromServer = reader.ReadToEnd();
+                    }
+                    finally
+                    {
+                        reader.Close();
+                        response.Close();
+                    }
 
                     System.Text.RegularExpressions.Match matchResult;
                     // Each field is read as name=value; up to the semicolon, case-insensitively.

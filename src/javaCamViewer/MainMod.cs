@@ -30,9 +30,17 @@ namespace javaCamViewer
                 Stream webSt;
                 webSt = webRs.GetResponseStream();
                 StreamReader sr = new StreamReader(webSt);
-                String sLine = sr.ReadToEnd();
-                sr.Close();
-                webRs.Close();
+                String sLine;
+                // Released even when the connection fails while the reply is read.
+                try
+                {
+                    sLine = sr.ReadToEnd();
+                }
+                finally
+                {
+                    sr.Close();
+                    webRs.Close();
+                }
                 return sLine.Contains("ok.");
             }
             catch
@@ -56,9 +64,17 @@ namespace javaCamViewer
                 Stream webSt;
                 webSt = webRs.GetResponseStream();
                 StreamReader sr = new StreamReader(webSt);
-                String sLine = sr.ReadToEnd();
-                sr.Close();
-                webRs.Close();
+                String sLine;
+                // Released even when the connection fails while the reply is read.
+                try
+                {
+                    sLine = sr.ReadToEnd();
+                }
+                finally
+                {
+                    sr.Close();
+                    webRs.Close();
+                }
                 return sLine.Contains("ok.");
             }
             catch
@@ -81,9 +97,15 @@ namespace javaCamViewer
                 Stream webSt;
                 webSt = webRs.GetResponseStream();
                 StreamReader sr = new StreamReader(webSt);
-                sr.ReadToEnd();
-                sr.Close();
-                webRs.Close();
+                try
+                {
+                    sr.ReadToEnd();
+                }
+                finally
+                {
+                    sr.Close();
+                    webRs.Close();
+                }
                 return true;
             }
             catch
