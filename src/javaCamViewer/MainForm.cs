@@ -85,7 +85,7 @@ namespace javaCamViewer
         private bool allowClose = false;
 
         /// <summary>
-        /// Set only for JPEG and MJPEG sources. A video file leaves both unchanged.
+        /// Set for JPEG and MJPEG sources; any other source clears both.
         /// </summary>
         private string sourceUrl = null;
         private string sourceType = null;
@@ -1030,6 +1030,9 @@ namespace javaCamViewer
             {
                 this.saveXmlSettings(this.xmlSettingsFile, false);
                 this.CloseFile();
+                // Writes out the debug lines still buffered.
+                if (this.debugWriter != null)
+                    this.debugWriter.Close();
             }
         }
 
@@ -1221,6 +1224,11 @@ namespace javaCamViewer
             {
                 this.sourceUrl = source.VideoSource;
                 this.sourceType = "mjpeg";
+            }
+            else
+            {
+                this.sourceUrl = null;
+                this.sourceType = null;
             }
 
             // restore cursor
@@ -1697,6 +1705,8 @@ namespace javaCamViewer
 			}
             catch (Exception)
             {
+                // The menu shows logging off when it could not be started.
+                this.menuWriteDebugInfo.Checked = false;
             }
         }
 
