@@ -21,9 +21,9 @@ namespace javaCamViewer
         private IFilter grayscaleFilter = Grayscale.CommonAlgorithms.BT709;
         private IFilter pixellateFilter = new Pixellate();
         private Difference differenceFilter = new Difference();
-        private Threshold thresholdFilter = new Threshold(33);
+        private Threshold thresholdFilter = new Threshold(pixelChangeThreshold);
         private MoveTowards moveTowardsFilter = new MoveTowards();
-        private FiltersSequence processingFilter1 = new FiltersSequence();
+        private FiltersSequence processingFilter = new FiltersSequence();
         private BlobCounter blobCounter = new BlobCounter();
         private Accord.Vision.Detection.HaarObjectDetector _haarDetector;
         private Bitmap backgroundFrame;
@@ -44,7 +44,7 @@ namespace javaCamViewer
         private const int maxBlobObjectsToHighlight = 4;
         private const int MAX_THREADCOUNT = 6;
 
-        private readonly HaarCascade _haaRclassifier = new FaceHaarCascade();
+        private readonly HaarCascade _haarClassifier = new FaceHaarCascade();
         private const int face_MinSize = 50; // >= 1
         private List<Thread> _threadDetectFaces = new List<Thread>();
 
@@ -71,8 +71,8 @@ namespace javaCamViewer
         public javaCamDetector()
         {
             // create filters sequence
-            processingFilter1.Add(grayscaleFilter);
-            processingFilter1.Add(pixellateFilter);
+            processingFilter.Add(grayscaleFilter);
+            processingFilter.Add(pixellateFilter);
             // configure blob counter
             blobCounter.MinWidth = minMotionObjectWidth;
             blobCounter.MinHeight = minMotionObjectHeight;
@@ -80,7 +80,7 @@ namespace javaCamViewer
             blobCounter.MaxHeight = maxMotionObjectHeight;
             blobCounter.FilterBlobs = true;
             blobCounter.ObjectsOrder = ObjectsOrder.Size;
-            _haarDetector = new HaarObjectDetector(_haaRclassifier, face_MinSize, ObjectDetectorSearchMode.NoOverlap, 1.2f, ObjectDetectorScalingMode.SmallerToGreater);
+            _haarDetector = new HaarObjectDetector(_haarClassifier, face_MinSize, ObjectDetectorSearchMode.NoOverlap, 1.2f, ObjectDetectorScalingMode.SmallerToGreater);
             _haarDetector.Channel = 0;
         }
 
@@ -97,7 +97,7 @@ namespace javaCamViewer
             currentDelay = -1;
             lastTime = DateTime.MinValue;
             ResetThreads();
-            _haarDetector = new HaarObjectDetector(_haaRclassifier, face_MinSize, ObjectDetectorSearchMode.NoOverlap, 1.2f, ObjectDetectorScalingMode.SmallerToGreater);
+            _haarDetector = new HaarObjectDetector(_haarClassifier, face_MinSize, ObjectDetectorSearchMode.NoOverlap, 1.2f, ObjectDetectorScalingMode.SmallerToGreater);
             _haarDetector.Channel = 0;
         }
 
@@ -109,7 +109,7 @@ namespace javaCamViewer
             if (backgroundFrame == null)
             {
                 // first frame
-                backgroundFrame = processingFilter1.Apply(image);
+                backgroundFrame = processingFilter.Apply(image);
                 // The saved size is used to lock every later frame, so frames must keep this size.
                 // A mismatch fails inside the try and counts as no motion.
                 width = image.Width;
@@ -122,7 +122,7 @@ namespace javaCamViewer
                 Bitmap currentFrame = null;
                 try
                 {
-                    currentFrame = processingFilter1.Apply(image);
+                    currentFrame = processingFilter.Apply(image);
                     // set temporary background frames for difference
                     counter++;
                     // The background moves one step toward the current frame every second frame,
@@ -275,7 +275,7 @@ namespace javaCamViewer
         {
             try
             {
-                Rectangle[] Face = null;
+                Rectangle[] faces = null;
                 Bitmap alertbitmap = (Bitmap)frame;
                 try
                 {
@@ -283,14 +283,14 @@ namespace javaCamViewer
                     // The threads take turns: the detector and its cascade keep state while they
                     // search a frame.
                     using (Bitmap grayBitmap = grayscaleFilter.Apply(alertbitmap))
-                    lock (_haaRclassifier)
-                        Face = _haarDetector.ProcessFrame(grayBitmap);
+                    lock (_haarClassifier)
+                        faces = _haarDetector.ProcessFrame(grayBitmap);
                 }
                 catch { }
                 alertbitmap.Dispose();
 
-                if (Face != null && Face.Length > 0 && alertFaceDetectedFunc != null)
-                    alertFaceDetectedFunc(Face.Length, null);
+                if (faces != null && faces.Length > 0 && alertFaceDetectedFunc != null)
+                    alertFaceDetectedFunc(faces.Length, null);
 
                 lock (_threadDetectFaces)
                 {
@@ -320,7 +320,6 @@ namespace javaCamViewer
                                 if (thr != null && thr.IsAlive)
                                 {
                                     thr.Abort();
-                                    thr = null;
                                 }
                             }
                             catch { }
