@@ -109,7 +109,7 @@ namespace javaCamViewer
 
         private string timestampFormat = "ddd MM/dd/yyyy HH:mm:ss";
 
-        private string AVIWriterCodec = "wmv3";
+        private string aviWriterCodec = "wmv3";
 
         // PTZ Controls
         public bool ptzFlip = false;
@@ -144,7 +144,7 @@ namespace javaCamViewer
 
         private CameraWindow cameraWindow;
         private System.Windows.Forms.MenuItem motionItem;
-        private System.Windows.Forms.MenuItem openMJEPGFileItem;
+        private System.Windows.Forms.MenuItem openMJPEGFileItem;
 
         private System.Windows.Forms.MenuItem detectorSaveItem;
         private System.Windows.Forms.MenuItem detectorSaveSnapshot;
@@ -207,7 +207,7 @@ namespace javaCamViewer
             this.fileItem = new System.Windows.Forms.MenuItem();
             this.openFileItem = new System.Windows.Forms.MenuItem();
             this.openURLFileItem = new System.Windows.Forms.MenuItem();
-            this.openMJEPGFileItem = new System.Windows.Forms.MenuItem();
+            this.openMJPEGFileItem = new System.Windows.Forms.MenuItem();
             this.menuSaveSource = new System.Windows.Forms.MenuItem();
             this.menuItem1 = new System.Windows.Forms.MenuItem();
             this.exitFileItem = new System.Windows.Forms.MenuItem();
@@ -263,7 +263,7 @@ namespace javaCamViewer
             this.fileItem.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.openFileItem,
             this.openURLFileItem,
-            this.openMJEPGFileItem,
+            this.openMJPEGFileItem,
             this.menuSaveSource,
             this.menuItem1,
             this.exitFileItem});
@@ -283,12 +283,12 @@ namespace javaCamViewer
             this.openURLFileItem.Text = "Open &JPEG URL";
             this.openURLFileItem.Click += new System.EventHandler(this.openURLFileItem_Click);
             // 
-            // openMJEPGFileItem
+            // openMJPEGFileItem
             // 
-            this.openMJEPGFileItem.Index = 2;
-            this.openMJEPGFileItem.Shortcut = System.Windows.Forms.Shortcut.CtrlM;
-            this.openMJEPGFileItem.Text = "Open &MJPEG URL";
-            this.openMJEPGFileItem.Click += new System.EventHandler(this.openMJEPGFileItem_Click);
+            this.openMJPEGFileItem.Index = 2;
+            this.openMJPEGFileItem.Shortcut = System.Windows.Forms.Shortcut.CtrlM;
+            this.openMJPEGFileItem.Text = "Open &MJPEG URL";
+            this.openMJPEGFileItem.Click += new System.EventHandler(this.openMJPEGFileItem_Click);
             // 
             // menuSaveSource
             // 
@@ -753,7 +753,7 @@ namespace javaCamViewer
 
                 if (xmlNode.SelectSingleNode("aviwriter_codec") != null)
                     if (xmlNode.SelectSingleNode("aviwriter_codec").InnerText != "")
-                        AVIWriterCodec = xmlNode.SelectSingleNode("aviwriter_codec").InnerText;
+                        aviWriterCodec = xmlNode.SelectSingleNode("aviwriter_codec").InnerText;
 
                 if (xmlNode.SelectSingleNode("ptz_flip") != null)
                     if (xmlNode.SelectSingleNode("ptz_flip").InnerText != "")
@@ -797,9 +797,6 @@ namespace javaCamViewer
                     if (xmlNode.SelectSingleNode("detection_alert_url").InnerText != "")
                         this.detectionAlertURL = xmlNode.SelectSingleNode("detection_alert_url").InnerText;
                 }
-
-                xmlNode = null;
-                xmlDoc = null;
 
                 return true;
             }
@@ -952,7 +949,7 @@ namespace javaCamViewer
                     XmlElement xmlElement = xmlDoc.CreateElement("aviwriter_codec");
                     xmlNode.AppendChild(xmlElement);
                 }
-                xmlNode.SelectSingleNode("aviwriter_codec").InnerText = this.AVIWriterCodec;
+                xmlNode.SelectSingleNode("aviwriter_codec").InnerText = this.aviWriterCodec;
 
                 if (xmlNode.SelectSingleNode("ptz_flip") == null) // no node! create it..
                 {
@@ -992,9 +989,6 @@ namespace javaCamViewer
                 // detection_alert_url and source_name are never written, so the values already in
                 // the file are kept as they are.
                 xmlDoc.Save(xmlFile);
-
-                xmlNode = null;
-                xmlDoc = null;
 
                 return true;
             }
@@ -1153,7 +1147,7 @@ namespace javaCamViewer
             }
         }
 
-        private void openMJEPGFileItem_Click(object sender, System.EventArgs e)
+        private void openMJPEGFileItem_Click(object sender, System.EventArgs e)
         {
             URLForm form = new URLForm();
             form.Description = "Enter URL of an MJPEG video stream:";
@@ -1270,7 +1264,6 @@ namespace javaCamViewer
                     // wait for camera completion
                     camera.SignalToStop();
                     camera.WaitForStop();
-                    camera = null;
 
 					if (this.detector != null)
 					{
@@ -1461,7 +1454,7 @@ namespace javaCamViewer
                         // tries again.
                         try
                         {
-                            this.writer = new AVIWriter(this.AVIWriterCodec);
+                            this.writer = new AVIWriter(this.aviWriterCodec);
                             this.writer.Open(videoFile, this.cameraWindow.Camera.Width, this.cameraWindow.Camera.Height);
                         }
                         catch
@@ -1475,7 +1468,6 @@ namespace javaCamViewer
                     lock (this.writer)
                     {
                         Camera camera = this.cameraWindow.Camera;
-                        String filename = null;
 
                         // The buffer is flushed into the first clip of an event and then set to
                         // null, so it is written only once. Continuous saving never writes it.
