@@ -23,25 +23,25 @@ namespace javaCamViewer
             if (!query.StartsWith("?")) query = "?" + query;
             try
             {
-                WebRequest webRo = WebRequest.Create( String.Format("http://{0}/decoder_control.cgi{1}&command={2}", host, query, cmd)) ;
-                webRo.Credentials = CredentialCache.DefaultCredentials;
-                WebResponse webRs;
-                webRs = webRo.GetResponse();
-                Stream webSt;
-                webSt = webRs.GetResponseStream();
-                StreamReader sr = new StreamReader(webSt);
-                String sLine;
+                WebRequest request = WebRequest.Create( String.Format("http://{0}/decoder_control.cgi{1}&command={2}", host, query, cmd)) ;
+                request.Credentials = CredentialCache.DefaultCredentials;
+                WebResponse response;
+                response = request.GetResponse();
+                Stream dataStream;
+                dataStream = response.GetResponseStream();
+                StreamReader reader = new StreamReader(dataStream);
+                String responseFromServer;
                 // Released even when the connection fails while the reply is read.
                 try
                 {
-                    sLine = sr.ReadToEnd();
+                    responseFromServer = reader.ReadToEnd();
                 }
                 finally
                 {
-                    sr.Close();
-                    webRs.Close();
+                    reader.Close();
+                    response.Close();
                 }
-                return sLine.Contains("ok.");
+                return responseFromServer.Contains("ok.");
             }
             catch
             {
@@ -57,25 +57,25 @@ namespace javaCamViewer
             if (!query.StartsWith("?"))  query = "?" + query;
             try
             {
-                WebRequest webRo = WebRequest.Create( String.Format(  "http://{0}/camera_control.cgi{1}&param={2}&value={3}", host, query, param, value)) ;
-                webRo.Credentials = CredentialCache.DefaultCredentials;
-                WebResponse webRs;
-                webRs = webRo.GetResponse();
-                Stream webSt;
-                webSt = webRs.GetResponseStream();
-                StreamReader sr = new StreamReader(webSt);
-                String sLine;
+                WebRequest request = WebRequest.Create( String.Format(  "http://{0}/camera_control.cgi{1}&param={2}&value={3}", host, query, param, value)) ;
+                request.Credentials = CredentialCache.DefaultCredentials;
+                WebResponse response;
+                response = request.GetResponse();
+                Stream dataStream;
+                dataStream = response.GetResponseStream();
+                StreamReader reader = new StreamReader(dataStream);
+                String responseFromServer;
                 // Released even when the connection fails while the reply is read.
                 try
                 {
-                    sLine = sr.ReadToEnd();
+                    responseFromServer = reader.ReadToEnd();
                 }
                 finally
                 {
-                    sr.Close();
-                    webRs.Close();
+                    reader.Close();
+                    response.Close();
                 }
-                return sLine.Contains("ok.");
+                return responseFromServer.Contains("ok.");
             }
             catch
             {
@@ -90,21 +90,21 @@ namespace javaCamViewer
         {
             try
             {
-                WebRequest webRo = WebRequest.Create(url);
-                webRo.Credentials = CredentialCache.DefaultCredentials;
-                WebResponse webRs;
-                webRs = webRo.GetResponse();
-                Stream webSt;
-                webSt = webRs.GetResponseStream();
-                StreamReader sr = new StreamReader(webSt);
+                WebRequest request = WebRequest.Create(url);
+                request.Credentials = CredentialCache.DefaultCredentials;
+                WebResponse response;
+                response = request.GetResponse();
+                Stream dataStream;
+                dataStream = response.GetResponseStream();
+                StreamReader reader = new StreamReader(dataStream);
                 try
                 {
-                    sr.ReadToEnd();
+                    reader.ReadToEnd();
                 }
                 finally
                 {
-                    sr.Close();
-                    webRs.Close();
+                    reader.Close();
+                    response.Close();
                 }
                 return true;
             }
